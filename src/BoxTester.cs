@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class BoxTester : MonoBehaviour
+{
+
+	void Start ()
+	{
+	}
+
+	void Update()
+	{
+
+	}
+}
