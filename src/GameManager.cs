@@ -806,7 +806,7 @@ public class GameManager : MonoBehaviour
 		{
 			instance.warningSign.gameObject.SetActive(false);
 			instance.inWarningMode = false;
-			if(SoundManager.currentSong != SoundManager.SongGroup.normal)
+			if(SoundManager.currentSong != SoundManager.Songs.normal)
 			{
 				SoundManager.PlayMusic("normal");
 			}

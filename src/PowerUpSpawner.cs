@@ -23,11 +23,9 @@ public class PowerUpSpawner : MonoBehaviour {
 	}
 	
 	void SpawnPowerup(){
-		// The check runs before spawning, so up to maxPowerups + 1 can exist.
-		if(GameObject.FindGameObjectsWithTag("PowerUp").Length <= maxPowerups)
+		if(GameObject.FindGameObjectsWithTag("PowerUp").Length < maxPowerups)
 			Instantiate(powerUpPrefabs[Random.Range(0, powerUpPrefabs.Count)], transform.position, Quaternion.Euler(new Vector3(0,0,Random.Range(0f,359f))));
 		
-		// A negative start delays the next spawn; with 7.5 s the wait is 11.25 to 15 s.
-		t = -Random.Range(timeBetweenSpawnings/2, timeBetweenSpawnings);//so the range is distributed 50 - 150 % of time between spawnings
+		t = Random.Range(-timeBetweenSpawnings/2, timeBetweenSpawnings/2);//so the range is distributed 50 - 150 % of time between spawnings
 	}
 }

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Game stats for achievements. No achievement service is named, so each stat keeps its best value
+/// in PlayerPrefs under the stat's name, and is logged.
+/// </summary>
+public class AchievementManager : MonoBehaviour
+{
+	public enum GameStats
+	{
+		TwoDinosaurs,
+		BoxesPacked
+	}
+
+	public static void SendStat(GameStats stat, int value)
+	{
+		Debug.Log("Stat " + stat + ": " + value);
+		if(value > PlayerPrefs.GetInt(stat.ToString()) || !PlayerPrefs.HasKey(stat.ToString()))
+		{
+			PlayerPrefs.SetInt(stat.ToString(), value);
+		}
+	}
+}
