@@ -177,8 +177,9 @@ public static class Scenes
 		sorting.sortingOrder = 40;
 		hand.powerUpEffectReplicate = Particles("ReplicateParticles", hand.transform);
 
+		PowerUpType[] powers = { PowerUpType.Shrinker, PowerUpType.ClockStopper, PowerUpType.Replicator };
 		PowerUpSpawner crystals = Make("PowerUpSpawner", null, 4, 3).AddComponent<PowerUpSpawner>();
-		foreach (PowerUpType type in new[] { PowerUpType.Shrinker, PowerUpType.ClockStopper, PowerUpType.Replicator })
+		foreach (PowerUpType type in powers)
 		{
 			GameObject crystal = Make(type + "Crystal");
 			crystal.tag = "PowerUp";
@@ -191,7 +192,7 @@ public static class Scenes
 			crystals.powerUpPrefabs.Add(Engine.MakePrefab(crystal));
 		}
 		PowerUpBarManager powerUpBar = Make("PowerUpBar").AddComponent<PowerUpBarManager>();
-		foreach (PowerUpType type in new[] { PowerUpType.Shrinker, PowerUpType.ClockStopper, PowerUpType.Replicator })
+		foreach (PowerUpType type in powers)
 			powerUpBar.powerUpSpriteList.Add(new Sprite(type.ToString(), 0.5f, 0.5f));
 
 		StevenLookLogic steven = Make("Steven", null, 6, -2.5f).AddComponent<StevenLookLogic>();
