@@ -7,7 +7,8 @@ using UnityEngine;
 /// <summary>
 /// The start: does the part of Unity's player. It loads scene 0, runs frames of 1/60 s and reads one
 /// command a line from standard input (wait S, mouse X Y, down, up, key K, press NAME METHOD, show,
-/// show NAME); each command runs at least one frame. PlayerPrefs are saved at the end of input.
+/// show NAME); each command runs at least one frame, and a line it cannot read runs none. PlayerPrefs
+/// are saved at the end of input.
 /// </summary>
 public static class Host
 {
@@ -38,14 +39,16 @@ public static class Host
 		if (words.Length == 0) return;
 		switch (words[0])
 		{
-			case "wait":
-				for (int i = Math.Max(1, (int)Math.Round(Number(words[1]) / FrameTime)); i > 0; i--) Engine.Frame(FrameTime);
+			case "wait" when words.Length > 1 && Number(words[1], out float seconds):
+				for (int i = Math.Max(1, (int)Math.Round(seconds / FrameTime)); i > 0; i--) Engine.Frame(FrameTime);
 				return;
-			case "mouse": Engine.SetMouse(new Vector2(Number(words[1]), Number(words[2]))); break;
+			case "mouse" when words.Length > 2 && Number(words[1], out float x) && Number(words[2], out float y):
+				Engine.SetMouse(new Vector2(x, y));
+				break;
 			case "down": Engine.SetMouseButton(true); break;
 			case "up": Engine.SetMouseButton(false); break;
-			case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); break;
-			case "press": Press(words[1], words[2], output); break;
+			case "key" when words.Length > 1 && Enum.TryParse(words[1], out KeyCode key): Engine.PressKey(key); break;
+			case "press" when words.Length > 2: Press(words[1], words[2], output); break;
 			case "show":
 				if (words.Length > 1) ShowObject(words[1], output);
 				else Show(output);
@@ -54,12 +57,13 @@ public static class Host
 				output.WriteLine("unknown command: " + line);
 				return;
 		}
-		Engine.Frame(FrameTime);
+		// A scene that this frame loaded runs its first frame too, as Start has it.
+		if (Engine.Frame(FrameTime)) Engine.Frame(FrameTime);
 	}
 
-	static float Number(string word)
+	static bool Number(string word, out float value)
 	{
-		return float.Parse(word, CultureInfo.InvariantCulture);
+		return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 	}
 
 	/// <summary>The scene's object of that name, an active one first.</summary>
@@ -94,8 +98,8 @@ public static class Host
 			output.WriteLine(Text("mode {0}, input {1}, score {2}, box score {3}, boxes sent {4}", GameManager.gameMode,
 				GameManager.inputMode, GameManager.score, GameManager.boxScore, GameManager.instance.boxesSent));
 			foreach (GameObject junk in GameObject.FindGameObjectsWithTag("Junk"))
-				output.WriteLine(Text("junk {0} at {1}{2}", junk.name, (Vector2)junk.transform.position,
-					GameManager.boxContentsTriggerList.junkList.Contains(junk) ? ", in the box" : ""));
+				output.WriteLine(Text("junk {0} at {1}, scale {2:F2}{3}", junk.name, (Vector2)junk.transform.position,
+					junk.transform.localScale.x, GameManager.boxContentsTriggerList.junkList.Contains(junk) ? ", in the box" : ""));
 		}
 		foreach (GameObject go in Engine.sceneObjects)
 			if (go.activeInHierarchy && go.GetComponent<UILabel>() is UILabel label && label.text != "")
@@ -120,6 +124,7 @@ public static class Host
 				TextMesh mesh => "text \"" + mesh.text + "\"",
 				SpriteRenderer sprite => Text("enabled {0}, colour {1}, sprite {2}", sprite.enabled, sprite.color, sprite.sprite?.name),
 				UI2DSprite sprite => Text("colour {0}, fill {1:F2}", sprite.color, sprite.fillAmount),
+				UIPanel panel => "clip offset " + panel.clipOffset,
 				UIButton button => "sprite " + button.normalSprite2D?.name,
 				UITweener tween => Text("enabled {0}, factor {1:F2}", tween.enabled, tween.tweenFactor),
 				Camera camera => Text("enabled {0}, rect {1}, size {2:F2}", camera.enabled, camera.rect, camera.orthographicSize),

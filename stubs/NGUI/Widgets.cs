@@ -15,7 +15,14 @@ public class UIPanel : MonoBehaviour
 public class UI2DSprite : MonoBehaviour
 {
 	public Color color = Color.white;
-	public float fillAmount = 1;
+	float fill = 1;
+
+	/// <summary>Kept between 0 and 1, as NGUI keeps it.</summary>
+	public float fillAmount
+	{
+		get { return fill; }
+		set { fill = Mathf.Clamp(value, 0, 1); }
+	}
 }
 
 public class UIButton : MonoBehaviour

@@ -58,8 +58,8 @@ namespace UnityEngine
 			Input.keys.Add(key);
 		}
 
-		/// <summary>Runs one frame of the given length.</summary>
-		public static void Frame(float seconds)
+		/// <summary>Runs one frame of the given length; true when it ended by loading a scene.</summary>
+		public static bool Frame(float seconds)
 		{
 			frameCount++;
 			Time.Advance(seconds);
@@ -78,7 +78,9 @@ namespace UnityEngine
 			destroyQueue.Clear();
 			destroyed.ForEach(DestroyNow);
 			Input.EndFrame();
-			if (pendingLevel >= 0) LoadNow();
+			if (pendingLevel < 0) return false;
+			LoadNow();
+			return true;
 		}
 
 		internal static void LoadLevel(int index)
