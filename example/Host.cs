@@ -29,8 +29,13 @@ public static class Host
 		if (!registered) Scenes.Register();
 		registered = true;
 		Application.LoadLevel(level);
-		Engine.Frame(FrameTime);
-		Engine.Frame(FrameTime);
+		Step();
+	}
+
+	/// <summary>Runs a frame; a scene that it loaded runs its first frame too.</summary>
+	static void Step()
+	{
+		if (Engine.Frame(FrameTime)) Engine.Frame(FrameTime);
 	}
 
 	public static void Run(string line, TextWriter output)
@@ -57,8 +62,7 @@ public static class Host
 				output.WriteLine("unknown command: " + line);
 				return;
 		}
-		// A scene that this frame loaded runs its first frame too, as Start has it.
-		if (Engine.Frame(FrameTime)) Engine.Frame(FrameTime);
+		Step();
 	}
 
 	static bool Number(string word, out float value)
