@@ -15,9 +15,10 @@ public class AchievementManager : MonoBehaviour
 	public static void SendStat(GameStats stat, int value)
 	{
 		Debug.Log("Stat " + stat + ": " + value);
-		if(value > PlayerPrefs.GetInt(stat.ToString()) || !PlayerPrefs.HasKey(stat.ToString()))
+		string key = stat.ToString();
+		if(value > PlayerPrefs.GetInt(key) || !PlayerPrefs.HasKey(key))
 		{
-			PlayerPrefs.SetInt(stat.ToString(), value);
+			PlayerPrefs.SetInt(key, value);
 		}
 	}
 }
