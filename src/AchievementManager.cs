@@ -9,6 +9,9 @@ public class AchievementManager : MonoBehaviour
 	public enum GameStats
 	{
 		TwoDinosaurs,
+		TwoShrunkItems,
+		BoatChain,
+		ChainOfFour,
 		BoxesPacked
 	}
 

@@ -240,10 +240,12 @@ public class GameManager : MonoBehaviour
 			}
 		}
 		
+#if UNITY_EDITOR
 		if(Input.GetKeyDown(KeyCode.A))
 		{
 			AchievementManager.SendStat(AchievementManager.GameStats.TwoDinosaurs,1);
 		}
+#endif
 	}
 	
 	public void PauseGame()
@@ -451,9 +453,9 @@ public class GameManager : MonoBehaviour
 			
 			
 			if(hasDino1 && hasDino2)AchievementManager.SendStat(AchievementManager.GameStats.TwoDinosaurs,1);
-			if(shrinkCount >= 2)AchievementManager.SendStat(AchievementManager.GameStats.TwoDinosaurs,1);
-			if(boatChain)AchievementManager.SendStat(AchievementManager.GameStats.TwoDinosaurs,1);
-			if(highestChain >= 4)AchievementManager.SendStat(AchievementManager.GameStats.TwoDinosaurs,1);
+			if(shrinkCount >= 2)AchievementManager.SendStat(AchievementManager.GameStats.TwoShrunkItems,1);
+			if(boatChain)AchievementManager.SendStat(AchievementManager.GameStats.BoatChain,1);
+			if(highestChain >= 4)AchievementManager.SendStat(AchievementManager.GameStats.ChainOfFour,1);
 			
 			
 			//Play Awesome/Great/Good animation

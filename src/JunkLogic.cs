@@ -276,8 +276,8 @@ public class JunkLogic : MonoBehaviour {
 			// Pulses toward the bonus tint every half second on unscaled time.
 			t = Mathf.PingPong(Time.unscaledTime / .5f, 1);
 			spriteRend.color = Color.Lerp(Color.white, bonusColor, t);
-			bonus = true;
 			}
+			bonus = true;
 		}else{
 			bonus = false;
 			

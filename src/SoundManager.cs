@@ -116,11 +116,13 @@ public class SoundManager : MonoBehaviour {
                 // them.
                 if(NormalMusic.volume != 1)NormalMusic.volume = Mathf.Clamp(NormalMusic.volume + Time.unscaledDeltaTime / .5f, 0, 1);
                 IntenseMusic.volume = Mathf.Clamp(IntenseMusic.volume - Time.unscaledDeltaTime / .5f, 0, 1);
+                GameOverMusic.volume = Mathf.Clamp(GameOverMusic.volume - Time.unscaledDeltaTime / .5f, 0, 1);
                
                 break;
             case Songs.intense:
                 if(IntenseMusic.volume != 1)IntenseMusic.volume = Mathf.Clamp(IntenseMusic.volume + Time.unscaledDeltaTime / .5f, 0, 1);
                 NormalMusic.volume = Mathf.Clamp(NormalMusic.volume - Time.unscaledDeltaTime / .5f, 0, 1);
+                GameOverMusic.volume = Mathf.Clamp(GameOverMusic.volume - Time.unscaledDeltaTime / .5f, 0, 1);
                 
                 break;
             case Songs.gameover:

@@ -248,16 +248,27 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void KeyASendsTheStat()
+	public void ABoxWithTwoShrunkItemsSendsItsOwnStatAndKeyASendsNone()
 	{
 		Play.Room();
+		Play.Run("key A", "wait 2");
+		Assert.False(PlayerPrefs.HasKey("TwoDinosaurs"));
+		for (int i = 0; i < 2; i++)
+		{
+			Play.Crystal(PowerUpType.Shrinker, -5, 3);
+			Play.Click(-5, 3);
+			Play.Click(Play.SpawnerX, Play.SpawnerY);
+			Play.Run("wait 0.5");
+			Play.DragTop(-2.2f + i, -1.5f);
+		}
 		StringWriter log = new StringWriter();
 		TextWriter console = System.Console.Out;
 		System.Console.SetOut(log);
-		Play.Run("key A");
+		Play.Run("press GameManager CloseBox", "wait 3.5");
 		System.Console.SetOut(console);
-		Assert.Equal(1, PlayerPrefs.GetInt("TwoDinosaurs"));
-		Assert.Contains("TwoDinosaurs", log.ToString());
+		Assert.Equal(1, PlayerPrefs.GetInt("TwoShrunkItems"));
+		Assert.Contains("Stat TwoShrunkItems: 1", log.ToString());
+		Assert.DoesNotContain("TwoDinosaurs", log.ToString());
 	}
 
 	[Fact]

@@ -118,6 +118,14 @@ public class RulesTests
 		Play.Run("wait 0.6");
 		Assert.Equal(1, Play.Get<AudioSource>("IntenseMusic").volume);
 		Assert.Equal(0, Play.Get<AudioSource>("NormalMusic").volume);
+		Assert.Equal(0, Play.Get<AudioSource>("GameOverMusic").volume);
+
+		SoundManager.PlayMusic("gameover");
+		Play.Run("wait 0.6");
+		SoundManager.PlayMusic("normal");
+		Play.Run("wait 0.6");
+		Assert.Equal(0, Play.Get<AudioSource>("GameOverMusic").volume);
+		Assert.Equal(1, Play.Get<AudioSource>("NormalMusic").volume);
 	}
 
 	[Fact]
